@@ -10,7 +10,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
         /// Replaced by DefaultSettings on construction and on Reset. Change edits this instance in
         /// place.
         /// </summary>
-        SettingsClass settings = new SettingsClass();
+        public SettingsClass settings = new SettingsClass();
         public SettingsWindow()
         {
             InitializeComponent();
