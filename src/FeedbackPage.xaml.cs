@@ -18,7 +18,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
                 }
                 else
                 {
-                    Text.Content = "Worng!";
+                    Text.Content = "Wrong!";
                 }
             }
             else

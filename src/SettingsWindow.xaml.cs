@@ -1,5 +1,6 @@
 using System;
 using System.Windows;
+using System.Windows.Controls;
 using System.Text.RegularExpressions;
 
 namespace WpfApp1Stop_Signal_Task_WPF
@@ -96,6 +97,8 @@ namespace WpfApp1Stop_Signal_Task_WPF
 
         private void TB_GotFocus(object sender, RoutedEventArgs e)
         {
+            // Selects the box's text, so a typed value replaces it.
+            ((TextBox)sender).SelectAll();
         }
     }
 }

@@ -69,8 +69,8 @@ namespace WpfApp1Stop_Signal_Task_WPF
             for (int i = 1; i <= totaltrialNum; i++)
             {
                 currTrialNum = i;
-                // Delay of 1 sec
-                await Task.Run(() => { System.Threading.Thread.Sleep(1000); });
+                // Delay that keeps the last trial's feedback up
+                await Task.Run(() => { System.Threading.Thread.Sleep(settings.FeedbackTime); });
                 // Clear all pics
                 this.Dispatcher.Invoke(new Action(() =>
                 {
@@ -80,6 +80,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
                 }));
                 // Randomize trial type
                 isPressed = false;
+                outvar = new OutputVar { SSD = SSD };
                 int cncl = rnd.Next(trialLists.Count());
                 TrialType = trialLists[cncl].TrialType;
                 // A local variable here, so the continuation below writes this trial's cue type.
@@ -102,7 +103,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
                 {
                     this.Dispatcher.Invoke(new Action(() =>
                     {
-                        stopwatcha.Start();
+                        stopwatcha.Restart();
                         CenterPicture.Source = settings.Go;
                         canPress = true;
                     }));
@@ -117,12 +118,12 @@ namespace WpfApp1Stop_Signal_Task_WPF
                     this.Dispatcher.Invoke(new Action(() =>
                     {
                         CenterPicture.Source = settings.Stop;
-                        stopwatcha.Start();
+                        stopwatcha.Restart();
                     }));
                 }
 
                 // Delay until trial is ended
-                await Task.Delay(1000, new CancellationToken(isPressed))
+                await Task.Delay(settings.S2Time, new CancellationToken(isPressed))
                     .ContinueWith(_ =>
                     {
                         if (!isPressed)
@@ -130,7 +131,8 @@ namespace WpfApp1Stop_Signal_Task_WPF
                             Feedback();
                         }
                         // The columns must match the seven-column header in the constructor.
-                        // outvar keeps its values from the last scored press.
+                        // outvar is new each trial, so a trial with no key press writes False,
+                        // False and 0.
                         WriteAnsToFile(settings.FileNameProb, i.ToString()+"||"
                             + TrialType2 + "||"
                             + TrialType + "||"

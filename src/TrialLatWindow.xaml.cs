@@ -73,8 +73,8 @@ namespace WpfApp1Stop_Signal_Task_WPF
             for (int i = 1; i <= totaltrialNum; i++)
             {
                 currTrialNum = i;
-                // Delay of 1 sec
-                await Task.Run(() => { System.Threading.Thread.Sleep(1000); });
+                // Delay that keeps the last trial's feedback up
+                await Task.Run(() => { System.Threading.Thread.Sleep(settings.FeedbackTime); });
                 this.Dispatcher.Invoke(new Action(() =>
                 {
                     CenterPicture.Source = null;
@@ -85,6 +85,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
                 }));
                 // Randomize trial type
                 isPressed = false;
+                outvar = new OutputVar { SSD = SSD };
                 // Picks one of the remaining categories with equal chance, whatever its count.
                 // Emptied categories are removed below, so the index always stays in range.
                 int cncl = rnd.Next(trialLists.Count());
@@ -112,10 +113,9 @@ namespace WpfApp1Stop_Signal_Task_WPF
                     {
                         this.Dispatcher.Invoke(new Action(() =>
                         {
-                            // Start on a Stopwatch that is already running does nothing. The
-                            // second Start at the stop signal keeps timing from go onset, because
-                            // KeyDown is the only place that resets it.
-                            stopwatcha.Start();
+                            // RT counts from go onset; on Stop trials the stop signal restarts
+                            // the stopwatch, so RT counts from the stop signal there.
+                            stopwatcha.Restart();
                             RightPicture.Source = settings.Go;
                             canPress = true;
                         }));
@@ -124,7 +124,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
                     {
                         this.Dispatcher.Invoke(new Action(() =>
                         {
-                            stopwatcha.Start();
+                            stopwatcha.Restart();
                             LeftPicture.Source = settings.Go;
                             canPress = true;
                         }));
@@ -136,7 +136,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
                     {
                         this.Dispatcher.Invoke(new Action(() =>
                         {
-                            stopwatcha.Start();
+                            stopwatcha.Restart();
                             RightPicture.Source = settings.Go;
                             canPress = true;
                         }));
@@ -145,7 +145,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
                         await Task.Run(() => { System.Threading.Thread.Sleep(SSD); });
                         this.Dispatcher.Invoke(new Action(() =>
                         {
-                            stopwatcha.Start();
+                            stopwatcha.Restart();
                             RightPicture.Source = settings.Stop;
                         }));
                     }
@@ -153,29 +153,29 @@ namespace WpfApp1Stop_Signal_Task_WPF
                     {
                         this.Dispatcher.Invoke(new Action(() =>
                         {
-                            stopwatcha.Start();
+                            stopwatcha.Restart();
                             LeftPicture.Source = settings.Go;
                             canPress = true;
                         }));
                         await Task.Run(() => { System.Threading.Thread.Sleep(SSD); });
                         this.Dispatcher.Invoke(new Action(() =>
                         {
-                            stopwatcha.Start();
+                            stopwatcha.Restart();
                             LeftPicture.Source = settings.Stop;
                         }));
                     }
                 }
 
                 // Delay until trial is ended
-                await Task.Delay(1000, new CancellationToken(isPressed))
+                await Task.Delay(settings.S2Time, new CancellationToken(isPressed))
                     .ContinueWith(_ =>
                     {
                         if (!isPressed)
                         {
                             Feedback();
                         }
-                        // The row reuses outvar from the last key press. When no key came this
-                        // trial, the values from the earlier trial are written again.
+                        // outvar is new each trial, so a trial with no key press writes False,
+                        // False and 0.
                         WriteAnsToFile(settings.FileNameLat, i.ToString() + "||"
                             + TrialType2 + "||"
                             + TrialType + "||"
@@ -288,8 +288,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
                             isCorrect = e.Key.Equals(Key.Space);
                         }
                         outvar.isCorrect = isCorrect;
-                        // RT and the timer reset happen only for on-time presses, so an early
-                        // press leaves RT from the trial before.
+                        // RT is taken only for on-time presses, so an early press leaves RT 0.
                         outvar.RT = Convert.ToInt32(stopwatcha.ElapsedMilliseconds);
                         stopwatcha.Stop();
                         stopwatcha.Reset();
