@@ -60,6 +60,23 @@ namespace WpfApp1Stop_Signal_Task_WPF
 
         private void ButtonChange_Click(object sender, System.Windows.RoutedEventArgs e)
         {
+            // Nothing is applied unless every box holds a whole number that fits an int, and the
+            // minimum cue time is not above the maximum, as the cue time draw needs.
+            int value;
+            foreach (TextBox box in new TextBox[] { HighGoTB, HighStopTB, LowGoTB, LowStopTB, S2TimeTB,
+                StartSSDTB, SSDCorrectTB, SSDWrongTB, FeedbackTimeTB, maxCueTimeTB, minCueTimeTB })
+            {
+                if (!int.TryParse(box.Text, out value))
+                {
+                    MessageBox.Show(this, "Every setting must be a whole number.");
+                    return;
+                }
+            }
+            if (int.Parse(minCueTimeTB.Text) > int.Parse(maxCueTimeTB.Text))
+            {
+                MessageBox.Show(this, "The minimum cue time must not be above the maximum.");
+                return;
+            }
             // Labels are copied from the text boxes first and then parsed, so label and setting
             // always agree after a successful click.
             HighGoLB.Content = HighGoTB.Text;
@@ -74,9 +91,6 @@ namespace WpfApp1Stop_Signal_Task_WPF
             maxCueTimeLB.Content = maxCueTimeTB.Text;
             minCueTimeLB.Content = minCueTimeTB.Text;
             UpdateLayout();
-            // Convert.ToInt32 on an empty string throws FormatException, and digits beyond int
-            // range throw OverflowException. If either happens, later settings stay unchanged
-            // while all labels already show the new text.
             settings.minCueTime = Convert.ToInt32(minCueTimeLB.Content);
             settings.maxCueTime = Convert.ToInt32(maxCueTimeLB.Content);
             settings.S2Time = Convert.ToInt32(S2TimeLB.Content);

@@ -47,6 +47,9 @@ namespace WpfApp1Stop_Signal_Task_WPF
             Cases.Add(new TrialList
             { TrialNum = settings.TrialNumStopLow, TrialType = "Stop",
                 TrialType2 = "Low" });
+            // A category set to zero trials is left out, as the countdown in BlockRun drops a
+            // category only when its count reaches zero.
+            Cases.RemoveAll(trial => trial.TrialNum == 0);
 
             SSD = settings.StartSSD;
             int TotalTrialNum = 0;
@@ -159,7 +162,8 @@ namespace WpfApp1Stop_Signal_Task_WPF
                         SSD += settings.SSDCorrect;
                     } else
                     {
-                        SSD -= settings.SSDWrong;
+                        // SSD stops at zero, as a sleep cannot take a negative delay.
+                        SSD = Math.Max(0, SSD - settings.SSDWrong);
                     }
                 }
             }

@@ -205,7 +205,8 @@ namespace WpfApp1Stop_Signal_Task_WPF
                     }
                     else
                     {
-                        SSD -= settings.SSDWrong;
+                        // SSD stops at zero, as a sleep cannot take a negative delay.
+                        SSD = Math.Max(0, SSD - settings.SSDWrong);
                     }
                 }
             }
