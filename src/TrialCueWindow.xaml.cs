@@ -25,6 +25,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
         string TrialType;
         bool canPress;
         bool isPressed;
+        bool isClosed;
         public Random rnd = new Random();
         public int currTrialNum;
 
@@ -64,12 +65,14 @@ namespace WpfApp1Stop_Signal_Task_WPF
             // TrialType is read from the field when the key arrives, so the current trial's type
             // is used.
             KeyDown += (sender, e) => TrialCueWindow_KeyDown(this, e, TrialType, settings);
+            Closed += (sender, e) => isClosed = true;
         }
         // Code for starting trials
         private async void BlockRun(int totaltrialNum, List<TrialList> trialLists, SettingsClass settings)
         {
 
-            for (int i = 1; i <= totaltrialNum; i++)
+            // The trials stop once the window is closed, so no rows are written for trials not run.
+            for (int i = 1; i <= totaltrialNum && !isClosed; i++)
             {
                 currTrialNum = i;
                 // Delay that keeps the last trial's feedback up
@@ -129,6 +132,8 @@ namespace WpfApp1Stop_Signal_Task_WPF
                 await Task.Delay(settings.S2Time, new CancellationToken(isPressed))
                     .ContinueWith(_ =>
                     {
+                        // The response window is over, so keys are ignored until the next go signal.
+                        canPress = false;
                         if (!isPressed)
                         {
                             Feedback();

@@ -26,6 +26,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
         string TrialType;
         bool canPress;
         bool isPressed;
+        bool isClosed;
         public Random rnd = new Random();
         string TrialType2;
         public int currTrialNum;
@@ -65,12 +66,14 @@ namespace WpfApp1Stop_Signal_Task_WPF
             // TrialType and TrialType2 are read when a key arrives, so the handler always sees the
             // trial that is running now.
             KeyDown += (sender, e) => TrialLatWindow_KeyDown(this, e, TrialType, settings, TrialType2);
+            Closed += (sender, e) => isClosed = true;
         }
         // TrialRunning
         private async void BlockRun(int totaltrialNum, List<TrialList> trialLists, LatSettings settings)
         {
 
-            for (int i = 1; i <= totaltrialNum; i++)
+            // The trials stop once the window is closed, so no rows are written for trials not run.
+            for (int i = 1; i <= totaltrialNum && !isClosed; i++)
             {
                 currTrialNum = i;
                 // Delay that keeps the last trial's feedback up
@@ -170,6 +173,8 @@ namespace WpfApp1Stop_Signal_Task_WPF
                 await Task.Delay(settings.S2Time, new CancellationToken(isPressed))
                     .ContinueWith(_ =>
                     {
+                        // The response window is over, so keys are ignored until the next go signal.
+                        canPress = false;
                         if (!isPressed)
                         {
                             Feedback();
