@@ -29,7 +29,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
         public Random rnd = new Random();
         public int currTrialNum;
 
-        Stopwatch stopwatcha = new Stopwatch();
+        Stopwatch stopwatch = new Stopwatch();
         OutputVar outvar = new OutputVar();
         public TrialCueWindow(SettingsClass settings)
         {
@@ -109,7 +109,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
                 {
                     this.Dispatcher.Invoke(new Action(() =>
                     {
-                        stopwatcha.Restart();
+                        stopwatch.Restart();
                         CenterPicture.Source = settings.Go;
                         canPress = true;
                     }));
@@ -124,7 +124,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
                     this.Dispatcher.Invoke(new Action(() =>
                     {
                         CenterPicture.Source = settings.Stop;
-                        stopwatcha.Restart();
+                        stopwatch.Restart();
                     }));
                 }
 
@@ -234,9 +234,9 @@ namespace WpfApp1Stop_Signal_Task_WPF
                             isCorrect = e.Key.Equals(Key.Space);
                         }
                     outvar.isCorrect = isCorrect;
-                    outvar.RT = Convert.ToInt32(stopwatcha.ElapsedMilliseconds);  //Timer
-                    stopwatcha.Stop();
-                    stopwatcha.Reset();
+                    outvar.RT = Convert.ToInt32(stopwatch.ElapsedMilliseconds);  //Timer
+                    stopwatch.Stop();
+                    stopwatch.Reset();
 
                 }
                 else

@@ -31,7 +31,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
         string TrialType2;
         public int currTrialNum;
 
-        Stopwatch stopwatcha = new Stopwatch();
+        Stopwatch stopwatch = new Stopwatch();
         OutputVar outvar = new OutputVar();
         public TrialLatWindow(LatSettings settings)
         {
@@ -118,7 +118,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
                         {
                             // RT counts from go onset; on Stop trials the stop signal restarts
                             // the stopwatch, so RT counts from the stop signal there.
-                            stopwatcha.Restart();
+                            stopwatch.Restart();
                             RightPicture.Source = settings.Go;
                             canPress = true;
                         }));
@@ -127,7 +127,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
                     {
                         this.Dispatcher.Invoke(new Action(() =>
                         {
-                            stopwatcha.Restart();
+                            stopwatch.Restart();
                             LeftPicture.Source = settings.Go;
                             canPress = true;
                         }));
@@ -139,7 +139,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
                     {
                         this.Dispatcher.Invoke(new Action(() =>
                         {
-                            stopwatcha.Restart();
+                            stopwatch.Restart();
                             RightPicture.Source = settings.Go;
                             canPress = true;
                         }));
@@ -148,7 +148,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
                         await Task.Run(() => { System.Threading.Thread.Sleep(SSD); });
                         this.Dispatcher.Invoke(new Action(() =>
                         {
-                            stopwatcha.Restart();
+                            stopwatch.Restart();
                             RightPicture.Source = settings.Stop;
                         }));
                     }
@@ -156,14 +156,14 @@ namespace WpfApp1Stop_Signal_Task_WPF
                     {
                         this.Dispatcher.Invoke(new Action(() =>
                         {
-                            stopwatcha.Restart();
+                            stopwatch.Restart();
                             LeftPicture.Source = settings.Go;
                             canPress = true;
                         }));
                         await Task.Run(() => { System.Threading.Thread.Sleep(SSD); });
                         this.Dispatcher.Invoke(new Action(() =>
                         {
-                            stopwatcha.Restart();
+                            stopwatch.Restart();
                             LeftPicture.Source = settings.Stop;
                         }));
                     }
@@ -295,9 +295,9 @@ namespace WpfApp1Stop_Signal_Task_WPF
                         }
                         outvar.isCorrect = isCorrect;
                         // RT is taken only for on-time presses, so an early press leaves RT 0.
-                        outvar.RT = Convert.ToInt32(stopwatcha.ElapsedMilliseconds);
-                        stopwatcha.Stop();
-                        stopwatcha.Reset();
+                        outvar.RT = Convert.ToInt32(stopwatch.ElapsedMilliseconds);
+                        stopwatch.Stop();
+                        stopwatch.Reset();
                     }
                     else
                     {
