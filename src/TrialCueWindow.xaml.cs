@@ -87,10 +87,10 @@ namespace WpfApp1Stop_Signal_Task_WPF
                 // Randomize trial type
                 isPressed = false;
                 outvar = new OutputVar { SSD = SSD };
-                int cncl = rnd.Next(trialLists.Count());
-                TrialType = trialLists[cncl].TrialType;
+                int caseIndex = rnd.Next(trialLists.Count());
+                TrialType = trialLists[caseIndex].TrialType;
                 // A local variable here, so the continuation below writes this trial's cue type.
-                string TrialType2 = trialLists[cncl].TrialType2;
+                string TrialType2 = trialLists[caseIndex].TrialType2;
                 if (TrialType2=="High")
                 {
                     this.Dispatcher.Invoke(new Action(() => CenterPicture.Source = settings.High));
@@ -151,13 +151,13 @@ namespace WpfApp1Stop_Signal_Task_WPF
                     });
                 // Decrements the chosen category and removes it once it is used up, so rnd.Next
                 // only picks categories that still have trials.
-                int tmp = trialLists[cncl].TrialNum - 1;
+                int tmp = trialLists[caseIndex].TrialNum - 1;
                 if (tmp == 0)
                 {
-                    trialLists.RemoveAt(cncl);
+                    trialLists.RemoveAt(caseIndex);
                 } else
                 {
-                    trialLists[cncl].TrialNum = tmp;
+                    trialLists[caseIndex].TrialNum = tmp;
                 }
                 // Calculations of SSD changes
                 if (TrialType == "Stop")

@@ -91,9 +91,9 @@ namespace WpfApp1Stop_Signal_Task_WPF
                 outvar = new OutputVar { SSD = SSD };
                 // Picks one of the remaining categories with equal chance, whatever its count.
                 // Emptied categories are removed below, so the index always stays in range.
-                int cncl = rnd.Next(trialLists.Count());
-                TrialType = trialLists[cncl].TrialType;
-                TrialType2 = trialLists[cncl].TrialType2;
+                int caseIndex = rnd.Next(trialLists.Count());
+                TrialType = trialLists[caseIndex].TrialType;
+                TrialType2 = trialLists[caseIndex].TrialType2;
                 if (TrialType2 == "Right")
                 {
                     this.Dispatcher.Invoke(new Action(() => CenterPicture.Source = settings.Right));
@@ -192,14 +192,14 @@ namespace WpfApp1Stop_Signal_Task_WPF
                     });
                 // Counts down the chosen category and drops it at zero. The loop bound equals the
                 // total, so the list only empties after the last trial.
-                int tmp = trialLists[cncl].TrialNum - 1;
+                int tmp = trialLists[caseIndex].TrialNum - 1;
                 if (tmp == 0)
                 {
-                    trialLists.RemoveAt(cncl);
+                    trialLists.RemoveAt(caseIndex);
                 }
                 else
                 {
-                    trialLists[cncl].TrialNum = tmp;
+                    trialLists[caseIndex].TrialNum = tmp;
                 }
                 // Calculations of SSD changes
                 if (TrialType == "Stop")
