@@ -11,15 +11,15 @@ namespace WpfApp1Stop_Signal_Task_WPF
             InitializeComponent();
             // The settings object is captured by the lambda so the trial window gets the same
             // instance the instructions were built from.
-            KeyDown += (sender, e) => InstructionsWindowCue_KeyDown(this, e, settings);
-            low.Source = settings.Left;
-            high.Source = settings.Right;
+            KeyDown += (sender, e) => InstructionsWindowLat_KeyDown(this, e, settings);
+            left.Source = settings.Left;
+            right.Source = settings.Right;
             go.Source = settings.Go;
             go2.Source = settings.Go;
             stop.Source = settings.Stop;
         }
 
-        private void InstructionsWindowCue_KeyDown(object sender, KeyEventArgs e, LatSettings settings)
+        private void InstructionsWindowLat_KeyDown(object sender, KeyEventArgs e, LatSettings settings)
         {
             // Any key starts the trials. The window closes only after the trial window is shown,
             // so a window is open throughout.
