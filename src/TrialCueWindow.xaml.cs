@@ -38,16 +38,16 @@ namespace WpfApp1Stop_Signal_Task_WPF
             List<TrialList> Cases = new List<TrialList>();
             Cases.Add(new TrialList
             { TrialNum = settings.TrialNumGoHigh, TrialType = "Go",
-                TrialType2 = "High" });
+                CueType = "High" });
             Cases.Add(new TrialList
             { TrialNum = settings.TrialNumStopHigh, TrialType = "Stop",
-                TrialType2 = "High" });
+                CueType = "High" });
             Cases.Add(new TrialList
             { TrialNum = settings.TrialNumGoLow, TrialType = "Go",
-                TrialType2 = "Low" });
+                CueType = "Low" });
             Cases.Add(new TrialList
             { TrialNum = settings.TrialNumStopLow, TrialType = "Stop",
-                TrialType2 = "Low" });
+                CueType = "Low" });
             // A category set to zero trials is left out, as the countdown in BlockRun drops a
             // category only when its count reaches zero.
             Cases.RemoveAll(trial => trial.TrialNum == 0);
@@ -90,8 +90,8 @@ namespace WpfApp1Stop_Signal_Task_WPF
                 int caseIndex = rnd.Next(trialLists.Count());
                 TrialType = trialLists[caseIndex].TrialType;
                 // A local variable here, so the continuation below writes this trial's cue type.
-                string TrialType2 = trialLists[caseIndex].TrialType2;
-                if (TrialType2=="High")
+                string CueType = trialLists[caseIndex].CueType;
+                if (CueType=="High")
                 {
                     this.Dispatcher.Invoke(new Action(() => CenterPicture.Source = settings.High));
                 } else
@@ -142,7 +142,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
                         // outvar is new each trial, so a trial with no key press writes False,
                         // False and 0.
                         WriteAnsToFile(settings.FileNameProb, i.ToString()+"||"
-                            + TrialType2 + "||"
+                            + CueType + "||"
                             + TrialType + "||"
                             + outvar.isCorrect.ToString() + "||"
                             + outvar.isEarly.ToString() + "||"

@@ -28,7 +28,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
         bool isPressed;
         bool isClosed;
         public Random rnd = new Random();
-        string TrialType2;
+        string CueType;
         public int currTrialNum;
 
         Stopwatch stopwatch = new Stopwatch();
@@ -39,13 +39,13 @@ namespace WpfApp1Stop_Signal_Task_WPF
             // Logic for start trials
             List<TrialList> Cases = new List<TrialList>();
             Cases.Add(new TrialList
-            { TrialNum = settings.TrialNumGoLeft, TrialType = "Go", TrialType2 = "Left" });
+            { TrialNum = settings.TrialNumGoLeft, TrialType = "Go", CueType = "Left" });
             Cases.Add(new TrialList
-            { TrialNum = settings.TrialNumStopLeft, TrialType = "Stop", TrialType2 = "Left" });
+            { TrialNum = settings.TrialNumStopLeft, TrialType = "Stop", CueType = "Left" });
             Cases.Add(new TrialList
-            { TrialNum = settings.TrialNumGoRight, TrialType = "Go", TrialType2 = "Right" });
+            { TrialNum = settings.TrialNumGoRight, TrialType = "Go", CueType = "Right" });
             Cases.Add(new TrialList
-            { TrialNum = settings.TrialNumStopRight, TrialType = "Stop", TrialType2 = "Right" });
+            { TrialNum = settings.TrialNumStopRight, TrialType = "Stop", CueType = "Right" });
 
             SSD = settings.StartSSD;
             int TotalTrialNum = 0;
@@ -63,9 +63,9 @@ namespace WpfApp1Stop_Signal_Task_WPF
             // BlockRun is async void and returns at its first await, so the trial loop runs while
             // the window opens. Its exceptions are not seen here.
             BlockRun(TotalTrialNum, Cases, settings);
-            // TrialType and TrialType2 are read when a key arrives, so the handler always sees the
+            // TrialType and CueType are read when a key arrives, so the handler always sees the
             // trial that is running now.
-            KeyDown += (sender, e) => TrialLatWindow_KeyDown(this, e, TrialType, settings, TrialType2);
+            KeyDown += (sender, e) => TrialLatWindow_KeyDown(this, e, TrialType, settings, CueType);
             Closed += (sender, e) => isClosed = true;
         }
         // TrialRunning
@@ -93,8 +93,8 @@ namespace WpfApp1Stop_Signal_Task_WPF
                 // Emptied categories are removed below, so the index always stays in range.
                 int caseIndex = rnd.Next(trialLists.Count());
                 TrialType = trialLists[caseIndex].TrialType;
-                TrialType2 = trialLists[caseIndex].TrialType2;
-                if (TrialType2 == "Right")
+                CueType = trialLists[caseIndex].CueType;
+                if (CueType == "Right")
                 {
                     this.Dispatcher.Invoke(new Action(() => CenterPicture.Source = settings.Right));
                 }
@@ -112,7 +112,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
                 // Logic for pictures to show depending on cue and stop type
                 if (TrialType == "Go")
                 {
-                    if (TrialType2 == "Right")
+                    if (CueType == "Right")
                     {
                         this.Dispatcher.Invoke(new Action(() =>
                         {
@@ -135,7 +135,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
                 }
                 else
                 {
-                    if (TrialType2 == "Right")
+                    if (CueType == "Right")
                     {
                         this.Dispatcher.Invoke(new Action(() =>
                         {
@@ -182,7 +182,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
                         // outvar is new each trial, so a trial with no key press writes False,
                         // False and 0.
                         WriteAnsToFile(settings.FileNameLat, i.ToString() + "||"
-                            + TrialType2 + "||"
+                            + CueType + "||"
                             + TrialType + "||"
                             + outvar.isCorrect.ToString() + "||"
                             + outvar.PressedKey + "||"
@@ -251,7 +251,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
         }
         // Code for event of button pressed
         private void TrialLatWindow_KeyDown(object sender, KeyEventArgs e,
-            string TrialType, LatSettings settings, string TrialType2)
+            string TrialType, LatSettings settings, string CueType)
         {
             if (canPress)
                 if (e.IsDown)
@@ -280,7 +280,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
                         {
                             // Correct keys: K for the right arrow, D for the left arrow, and Space
                             // to stop.
-                            if (TrialType2 == "Right")
+                            if (CueType == "Right")
                             {
                                 isCorrect = e.Key.Equals(Key.K);
                             }

@@ -7,7 +7,7 @@ namespace WpfApp1Stop_Signal_Task_WPF
     class TrialList
     {
         public string TrialType { get; set; }
-        public string TrialType2 { get; set; }
+        public string CueType { get; set; }
         public int TrialNum { get; set; }
     }
 }
